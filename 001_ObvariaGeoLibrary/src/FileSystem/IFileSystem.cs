@@ -1,0 +1,11 @@
+namespace Obvaria.GeoLibrary.FileSystem
+{
+    public interface IFileSystem
+    {
+        void OpenFile();
+
+        void WriteFile();
+
+
+    }
+}

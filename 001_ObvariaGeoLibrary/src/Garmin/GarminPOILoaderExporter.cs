@@ -1,0 +1,37 @@
+using Obvaria.GeoLibrary.GeoObjects;
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace Obvaria.GeoLibrary.Garmin
+{
+    class GarminPOILoaderExporter : IGeoExporter
+    {
+        readonly CultureInfo cultureInfo = new CultureInfo("en-US");
+        void IGeoExporter.Export(GeoDocument geodocument, Stream filestream)
+        {
+            StringBuilder lines = new StringBuilder();
+
+            foreach (GeoWaypoint geo in geodocument.GetAllSelectedWaypoints())
+            {
+                string l = geo.Longitude.ToString(cultureInfo);
+                string lt = geo.Latitude.ToString(cultureInfo);
+
+                lines.Append(l);
+                lines.Append(",");
+                lines.Append(lt);
+                lines.Append(",");
+                lines.Append(geo.Name);
+                lines.Append(Environment.NewLine);
+            }
+            StreamWriter writer = new StreamWriter(filestream);
+            writer.Write(lines.ToString());
+            writer.Flush();
+            writer.Dispose();
+            filestream.Close();
+
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Obvaria.GeoLibrary.GeoObjects {
+
+    public class GeoTrack : GeoRoute
+    {
+       
+
+    }
+
+}

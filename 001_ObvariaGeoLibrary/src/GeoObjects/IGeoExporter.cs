@@ -1,0 +1,9 @@
+using System.IO;
+
+namespace Obvaria.GeoLibrary.GeoObjects
+{
+    interface IGeoExporter
+    {
+        void Export(GeoDocument geodocument, Stream filestream);
+    }
+}
