@@ -62,13 +62,9 @@ namespace Obvaria.GeoLibrary.TomTom
 
         private string getNumber(string input)
         {
-            string number = Regex.Match(input, "[0-9]+").ToString();
-            int position = 1;
+            string number = Regex.Match(input, "-?[0-9]+").ToString();
 
-            if (number.Length == 7)
-                position = 2;
-
-            return number.Insert(position, ".");
+            return (decimal.Parse(number, CultureInfo.InvariantCulture) / 100000).ToString(CultureInfo.InvariantCulture);
         }
     }
 

@@ -43,7 +43,7 @@ namespace Obvaria.GeoLibrary.Utils
                     if (checkdistance < 0)
                         checkdistance *= -1;
 
-                    double minimumdistance = Math.Min(Math.Min(directdistance, middledistance), onedistance); 
+                    double minimumdistance = System.Math.Min(System.Math.Min(directdistance, middledistance), onedistance); 
                     double sweepdistance = (minimumdistance * 0.5) / 100;
 
                     if (checkdistance <= sweepdistance)

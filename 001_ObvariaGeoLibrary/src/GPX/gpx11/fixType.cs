@@ -7,7 +7,6 @@ namespace Obvaria.GeoLibrary.GPX.gpx11 {
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
     [System.SerializableAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public enum fixType {
 
         /// <summary>

@@ -1,0 +1,6 @@
+namespace Obvaria.GeoLibrary.GeoObjects
+{
+    public abstract class Extension
+    {
+    }
+}
