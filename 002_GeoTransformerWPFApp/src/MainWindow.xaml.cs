@@ -46,7 +46,7 @@ namespace GeoTransformerWPFApp
         {
             AutoUpdater.PersistenceProvider = new JsonFilePersistenceProvider(LocalAppData.GetFullPathForFile("update.json"));
             AutoUpdater.ShowSkipButton = false;
-            AutoUpdater.Start("https://www.geo-vendor.example/update/geotransformer_update.xml");
+            AutoUpdater.Start(ServerAddress.Of("https://www.geo-vendor.example/update/geotransformer_update.xml"));
         }
 
         private void HomeControl_ShowExport(object sender, RoutedEventArgs e)

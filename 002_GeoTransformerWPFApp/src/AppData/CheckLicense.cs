@@ -62,7 +62,7 @@ namespace GeoTransformerWPFApp.AppData
             HttpClient httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Add("x-functions-key", FUNCTION_KEY);
 
-            HttpResponseMessage response = await httpClient.PostAsync(LICENSE_SERVER, content);
+            HttpResponseMessage response = await httpClient.PostAsync(ServerAddress.Of(LICENSE_SERVER), content);
 
             if (response.IsSuccessStatusCode)
             {

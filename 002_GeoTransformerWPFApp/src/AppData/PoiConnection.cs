@@ -41,10 +41,10 @@ namespace GeoTransformerWPFApp.AppData
 
         private static readonly NLog.Logger sLogger = NLog.LogManager.GetCurrentClassLogger();
 
-        private static readonly string POI_OVERVIEW_URL = "";
+        private static readonly string POI_OVERVIEW_URL = "https://poi-service.example/api/PoiOverviewFunction";
         private static readonly string POI_OVERVIEW_KEY = "";
 
-        private static readonly string POI_URL = "";
+        private static readonly string POI_URL = "https://poi-service.example/api/PoiFunction";
         private static readonly string POI_KEY = "";
 
         private static readonly string SEARCH_AT_ROUTE_URL = "https://poi-service.example/api/SearchAtRouteFunction";
@@ -79,7 +79,7 @@ namespace GeoTransformerWPFApp.AppData
             HttpClient httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Add("x-functions-key", POI_OVERVIEW_KEY);
 
-            HttpResponseMessage response = await httpClient.PostAsync(POI_OVERVIEW_URL, null);
+            HttpResponseMessage response = await httpClient.PostAsync(ServerAddress.Of(POI_OVERVIEW_URL), null);
 
             if (response.IsSuccessStatusCode)
             {
@@ -121,7 +121,7 @@ namespace GeoTransformerWPFApp.AppData
 
             HttpContent content = new StringContent(json, Encoding.UTF8, "application/json");
 
-            HttpResponseMessage response = await httpClient.PostAsync(POI_URL, content);
+            HttpResponseMessage response = await httpClient.PostAsync(ServerAddress.Of(POI_URL), content);
 
             if (response.IsSuccessStatusCode)
             {
@@ -149,7 +149,7 @@ namespace GeoTransformerWPFApp.AppData
 
             HttpContent content = new StringContent(json, Encoding.UTF8, "application/json");
 
-            HttpResponseMessage response = await httpClient.PostAsync(SEARCH_AT_ROUTE_TAG_URL, content);
+            HttpResponseMessage response = await httpClient.PostAsync(ServerAddress.Of(SEARCH_AT_ROUTE_TAG_URL), content);
 
             if (response.IsSuccessStatusCode)
             {
@@ -191,7 +191,7 @@ namespace GeoTransformerWPFApp.AppData
 
                 HttpContent content = new StringContent(json, Encoding.UTF8, "application/json");
 
-                HttpResponseMessage response = await httpClient.PostAsync(SEARCH_AT_ROUTE_URL, content);
+                HttpResponseMessage response = await httpClient.PostAsync(ServerAddress.Of(SEARCH_AT_ROUTE_URL), content);
 
                 if (response.IsSuccessStatusCode)
                 {
