@@ -90,6 +90,27 @@ public class ServiceTests
         Assert.Equal(1, fuel.Fullresultcount);
         Assert.Empty((await new PoiConnection().SearchAtRoute(hashes.Take(5).ToList(), "fuel")).Poilist);
     }
+
+    [Fact]
+    public async Task AServiceErrorLeavesTheModelAsItWas()
+    {
+        var model = new PoiModel();
+        await model.LoadPoiOverview();
+        string server = Environment.GetEnvironmentVariable("GEOTRANSFORMER_SERVER");
+        Environment.SetEnvironmentVariable("GEOTRANSFORMER_SERVER", server + "/missing");
+        try
+        {
+            await Assert.ThrowsAsync<Exception>(() => model.LoadPoiOverview());
+            Assert.Single(model.PoiGroups);
+            Assert.Empty((await new PoiConnection().GetPois("uk_fuel")).Poilist);
+            await model.LoadSearchTags();
+            Assert.Empty(model.SearchTags);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GEOTRANSFORMER_SERVER", server);
+        }
+    }
 }
 
 public class ModelTests
