@@ -29,8 +29,9 @@ public class StubServer
         builder.Services.ConfigureHttpJsonOptions(options => options.SerializerOptions.PropertyNamingPolicy = null);
         var app = builder.Build();
         string folder = AppContext.BaseDirectory;
-        JsonArray poisets = JsonNode.Parse(File.ReadAllText(Path.Combine(folder, "pois.json")))["Poisets"].AsArray();
-        JsonNode searchtags = JsonNode.Parse(File.ReadAllText(Path.Combine(folder, "pois.json")))["Searchtags"];
+        JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(folder, "pois.json")));
+        JsonArray poisets = data["Poisets"].AsArray();
+        JsonNode searchtags = data["Searchtags"];
 
         app.MapPost("/api/GeoTransformerLicenseCheck", () =>
             Results.Json(new { Valid = false, Message = "This licence key is not valid.", Until = DateTime.MinValue }));
