@@ -19,6 +19,7 @@ namespace GeoTransformerWPFApp
         {
             InitLogging();
             InitializeComponent();
+            HamburgerMenuControl.Content = homeMenuItem;
             AddHandler(HomeControl.ShowMapEvent, new RoutedEventHandler(HomeControl_ShowMap));
             AddHandler(HomeControl.ShowExportEvent, new RoutedEventHandler(HomeControl_ShowExport));
             AddHandler(ExportControl.ShowHomeEvent, new RoutedEventHandler(ExportControl_ShowHome));
