@@ -192,9 +192,10 @@ namespace GeoTransformerWPFApp.Views
 					waypoint.Selected = true;
 				}
 				
+				List<GeoWaypoint> routePoints = rm.RoutePoints.ToList();
 				GeoDocument document = geoviewmodel.GeoDoc;
 				document.RouteList.First(i => i.Identifier == selectedrm.Identifier).RoutePoints.Clear();
-				document.RouteList.First(i => i.Identifier == selectedrm.Identifier).RoutePoints.AddRange(rm.RoutePoints);
+				document.RouteList.First(i => i.Identifier == selectedrm.Identifier).RoutePoints.AddRange(routePoints);
 				rm.UpdateWaypointsSelected();
 			}
 			catch (Exception ex)
