@@ -47,6 +47,9 @@ namespace GeoJSON.Net.Geometry
         public LineString(IEnumerable<Position> coordinates)
         {
             Coordinates = coordinates.ToList();
+            // RFC 7946: a LineString has two or more positions
+            if (Coordinates.Count < 2)
+                throw new ArgumentOutOfRangeException(nameof(coordinates), "a LineString needs two or more positions");
         }
 
         [JsonProperty("type")]

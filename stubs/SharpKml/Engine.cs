@@ -27,7 +27,7 @@ namespace SharpKml.Engine
     /// <summary>
     /// A KMZ file is a zip archive; its default KML file is the first .kml entry in it.
     /// </summary>
-    public class KmzFile
+    public class KmzFile : System.IDisposable
     {
         private readonly ZipArchive archive;
 
@@ -54,6 +54,11 @@ namespace SharpKml.Engine
                 parser.ParseString(reader.ReadToEnd(), true);
             }
             return new KmlFile { Root = parser.Root };
+        }
+
+        public void Dispose()
+        {
+            archive.Dispose();
         }
     }
 }

@@ -64,11 +64,12 @@ public class FormatTests
     {
         GeoDocument gpx = Parse("a.gpx", "<gpx xmlns=\"http://www.topografix.com/GPX/1/1\"><trk><name>T</name><trkseg>"
             + "<trkpt lat=\"50\" lon=\"8\"><ele>7.5</ele><time>2020-01-02T03:04:05Z</time></trkpt><trkpt lat=\"50.1\" lon=\"8.1\"><ele>9</ele></trkpt></trkseg>"
-            + "<trkseg><trkpt lat=\"50.2\" lon=\"8.2\"/></trkseg></trk></gpx>");
+            + "<trkseg><trkpt lat=\"50.2\" lon=\"8.2\"><time>2020-01-02T04:04:05.5+01:00</time></trkpt></trkseg></trk></gpx>");
         GeoTrack track = gpx.TrackList.Single();
         Assert.Equal(new[] { 50, 50.1, 50.2 }, track.RoutePoints.Select(p => p.Latitude));
         Assert.Equal(new[] { 7.5, 9, 0 }, track.RoutePoints.Select(p => p.Altitude));
         Assert.Equal(new System.DateTime(2020, 1, 2, 3, 4, 5), track.RoutePoints[0].Date.ToUniversalTime());
+        Assert.Equal(new System.DateTime(2020, 1, 2, 3, 4, 5, 500), track.RoutePoints[2].Date.ToUniversalTime());
 
         GeoDocument itn = Parse("a.itn", "-12000|5150000|London|4|\n1234567|-9999999|Far|2|\n5|-42|Near|2|\nno number|here|x|");
         Assert.Equal(new[] { -0.12, 12.34567, 0.00005 }, itn.RouteList[0].RoutePoints.Select(p => p.Longitude));
@@ -76,7 +77,7 @@ public class FormatTests
         Assert.Equal("London", itn.RouteList[0].RoutePoints[0].Description);
 
         GeoDocument osm = Parse("a.osm", "<osm><node id=\"1\" lat=\"51.5\" lon=\"-0.1\"/><node id=\"2\" lat=\"51.6\" lon=\"-0.2\"/>"
-            + "<way id=\"10\"><nd ref=\"2\"/><nd ref=\"1\"/><tag k=\"name\" v=\"High Street\"/></way></osm>");
+            + "<way id=\"10\"><nd ref=\"2\"/><nd ref=\"3\"/><nd ref=\"1\"/><tag k=\"name\" v=\"High Street\"/></way></osm>");
         Assert.Equal("10", osm.TrackList[0].Name);
         Assert.Equal("High Street", osm.TrackList[0].Description);
         Assert.Equal(new[] { 51.6, 51.5 }, osm.TrackList[0].RoutePoints.Select(p => p.Latitude));
@@ -165,7 +166,9 @@ public class FormatTests
     [Fact]
     public void WritesGeoJsonInLongitudeLatitudeOrder()
     {
-        JObject json = JObject.Parse(Encoding.UTF8.GetString(Export(SampleDocument(), "json")));
+        GeoDocument document = SampleDocument();
+        document.TrackList.Add(new GeoTrack { RoutePoints = { new GeoWaypoint(1, 1) } });
+        JObject json = JObject.Parse(Encoding.UTF8.GetString(Export(document, "json")));
 
         var features = json["features"].ToList();
         Assert.Equal("FeatureCollection", (string)json["type"]);

@@ -37,6 +37,8 @@ public class ToolTests
         // joined end to end, with reversed pieces turned round: the points run in one direction
         double[] longitudes = routes[0].RoutePoints.Select(p => p.Longitude).ToArray();
         Assert.Equal(new[] { 0.04, 0.03, 0.03, 0.0215, 0.02, 0.01, 0.01, 0 }, longitudes);
+        // the pieces themselves keep their order
+        Assert.Equal(new[] { 0.0215, 0.03 }, afterGap.RoutePoints.Select(p => p.Longitude));
     }
 
     [Fact]

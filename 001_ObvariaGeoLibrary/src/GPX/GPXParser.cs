@@ -21,7 +21,7 @@ namespace Obvaria.GeoLibrary.GPX
         /// Coordinates and elevations are parsed with this culture, whose decimal separator is a
         /// dot, so "51.5" reads as 51.5 regardless of the machine's locale.
         /// </summary>
-        IFormatProvider format = new CultureInfo("en-GB", true);
+        IFormatProvider format = new CultureInfo("en-GB", false);
 
         public GeoDocument ParseFile(Stream filestream, string filename)
         {
@@ -116,8 +116,7 @@ namespace Obvaria.GeoLibrary.GPX
         /// <summary>
         /// Reports which optional child elements the given point has by trying to read each one and
         /// setting its flag only if no exception was thrown. Time counts as present only when it
-        /// matches the exact second-precision format, so a value with fractional seconds leaves
-        /// ZuluTime false.
+        /// reads as an XML date and time (fractional seconds and an offset included).
         /// </summary>
         private ExistingElements GetExistingElements(XmlNode wptNode, XmlNamespaceManager mgr)
         {
@@ -154,7 +153,7 @@ namespace Obvaria.GeoLibrary.GPX
             }
             try
             {
-                 DateTime zulutime = DateTime.ParseExact(wptNode.SelectSingleNode("myprefix:time", mgr).InnerText, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+                 DateTime zulutime = XmlConvert.ToDateTime(wptNode.SelectSingleNode("myprefix:time", mgr).InnerText, XmlDateTimeSerializationMode.Local);
                 existingElements.ZuluTime = true;
             }
             catch (Exception ex)
@@ -232,12 +231,12 @@ namespace Obvaria.GeoLibrary.GPX
             {
                 try
                 {
-                    DateTime zulutime = DateTime.ParseExact(wptNode.SelectSingleNode("myprefix:time", mgr).InnerText, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+                    DateTime zulutime = XmlConvert.ToDateTime(wptNode.SelectSingleNode("myprefix:time", mgr).InnerText, XmlDateTimeSerializationMode.Local);
                     geoWaypoint.Date = zulutime;
                 }
                 catch (Exception ex)
                 {
-                    // A time element that exists but does not match the format is replaced by the
+                    // A time element that exists but is no XML date and time is replaced by the
                     // current local time at parse time; if the flag is false, Date keeps its
                     // default.
                     geoWaypoint.Date = DateTime.Now;

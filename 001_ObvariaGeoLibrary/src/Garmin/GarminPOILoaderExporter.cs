@@ -9,7 +9,7 @@ namespace Obvaria.GeoLibrary.Garmin
 {
     class GarminPOILoaderExporter : IGeoExporter
     {
-        readonly CultureInfo cultureInfo = new CultureInfo("en-US");
+        readonly CultureInfo cultureInfo = new CultureInfo("en-US", false);
         void IGeoExporter.Export(GeoDocument geodocument, Stream filestream)
         {
             StringBuilder lines = new StringBuilder();
@@ -23,7 +23,11 @@ namespace Obvaria.GeoLibrary.Garmin
                 lines.Append(",");
                 lines.Append(lt);
                 lines.Append(",");
-                lines.Append(geo.Name);
+                // a name with a comma, quote or line break is quoted, so it stays one field
+                string name = geo.Name ?? "";
+                if (name.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0)
+                    name = "\"" + name.Replace("\"", "\"\"") + "\"";
+                lines.Append(name);
                 lines.Append(Environment.NewLine);
             }
             StreamWriter writer = new StreamWriter(filestream);

@@ -8,7 +8,7 @@ namespace Obvaria.GeoLibrary.Garmin
 {
     class TCXParser : IGeoParser
     {
-        readonly CultureInfo cultureInfo = new CultureInfo("en-US");
+        readonly CultureInfo cultureInfo = new CultureInfo("en-US", false);
 
         public GeoDocument ParseFile(Stream filestream, string filename)
         {
@@ -33,13 +33,14 @@ namespace Obvaria.GeoLibrary.Garmin
                         {
                             //GPS Einzelpunkt
 
-                            string alt = node_trkpts["AltitudeMeters"].InnerText;
+                            string alt = node_trkpts["AltitudeMeters"]?.InnerText;
                             XmlElement pos = node_trkpts["Position"];
                             string lng = pos["LongitudeDegrees"].InnerText;
                             string lat = pos["LatitudeDegrees"].InnerText;
 
                             var geo = new GeoWaypoint(Double.Parse(lng, cultureInfo), Double.Parse(lat, cultureInfo));
-                            geo.Altitude = Double.Parse(alt, cultureInfo);
+                            if (alt != null)
+                                geo.Altitude = Double.Parse(alt, cultureInfo);
                             DateTime d = new DateTime {}; 
                             try
                             {

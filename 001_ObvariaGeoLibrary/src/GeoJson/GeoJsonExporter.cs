@@ -24,7 +24,8 @@ namespace Obvaria.GeoLibrary.GeoJson
                 if (route.Selected)
                 {
                     Feature featureRoute = GetFeature(route);
-                    featurelist.Add(featureRoute);
+                    if (featureRoute != null)
+                        featurelist.Add(featureRoute);
                 }
             }
 
@@ -33,7 +34,8 @@ namespace Obvaria.GeoLibrary.GeoJson
                 if (track.Selected)
                 {
                     Feature track1 = GetFeature(track);
-                    featurelist.Add(track1);
+                    if (track1 != null)
+                        featurelist.Add(track1);
                 }
             }
 
@@ -75,6 +77,10 @@ namespace Obvaria.GeoLibrary.GeoJson
                     positions.Add(position1);
                 }
             }
+
+            // a line needs two selected points; with fewer there is no feature to write
+            if (positions.Count < 2)
+                return null;
 
             var lineString = new LineString(positions);
 

@@ -21,10 +21,8 @@ namespace Obvaria.GeoLibrary.GeoObjects
         {
             get
             {
-                if (distance == 0d)
-                {
-                    distance = GeoMath.Length(RoutePoints);
-                }
+                // measured at each read: the points and their selection can change
+                distance = GeoMath.Length(RoutePoints);
                 return distance;
             }
         }
@@ -32,10 +30,7 @@ namespace Obvaria.GeoLibrary.GeoObjects
         {
             get
             {
-                if (routepointcount == 0)
-                {
-                    routepointcount = RoutePoints.Count;
-                }
+                routepointcount = RoutePoints.Count;
                 return routepointcount;
             }
         }

@@ -10,7 +10,7 @@ namespace Obvaria.GeoLibrary.Geocaching
     class LocParser : IGeoParser
     {
 
-        readonly CultureInfo cultureInfo = new CultureInfo("en-US");
+        readonly CultureInfo cultureInfo = new CultureInfo("en-US", false);
         public GeoDocument ParseFile(Stream filestream, String filename)
         {
 

@@ -28,9 +28,11 @@ namespace Obvaria.GeoLibrary.Kml
             }
             else if (fileextension.Equals(DocumentIdentifier.KMZ))
             {
-                var kmz = KmzFile.Open(filestream);
-                var dfl = kmz.GetDefaultKmlFile();
-                root = dfl.Root as SharpKml.Dom.Kml;
+                using (var kmz = KmzFile.Open(filestream))
+                {
+                    var dfl = kmz.GetDefaultKmlFile();
+                    root = dfl.Root as SharpKml.Dom.Kml;
+                }
             }
 
 

@@ -406,7 +406,7 @@ namespace Obvaria.GeoLibrary.OSM
     class OsmGeoDocument : GeoDocument
     {
         //This is the best way, to conver osm lat/lon into gps lat/lon
-        protected readonly IFormatProvider format = new CultureInfo("en-GB", true);
+        protected readonly IFormatProvider format = new CultureInfo("en-GB", false);
 
         internal OsmGeoDocument(OsmData osmdata)
         {
@@ -417,6 +417,9 @@ namespace Obvaria.GeoLibrary.OSM
                 foreach (NodeRef nr in noderef)
                 {
                     OsmNode node = osmdata.getNodeById(nr.Reference);
+                    // a way in an extract may reference nodes outside it: those are left out
+                    if (node == null)
+                        continue;
                     var wp = new GeoWaypoint(double.Parse(node.Lon, format), double.Parse(node.Lat, format));
                     wpList.Add(wp);
                 }

@@ -116,7 +116,7 @@ namespace Obvaria.GeoLibrary.TomTom
 
     class AscExporter : IGeoExporter
     {
-        private readonly CultureInfo cultureInfo = new CultureInfo("en-US");
+        private readonly CultureInfo cultureInfo = new CultureInfo("en-US", false);
 
         void IGeoExporter.Export(GeoDocument geodocument, Stream filestream)
         {

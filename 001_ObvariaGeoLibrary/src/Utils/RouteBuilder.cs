@@ -109,7 +109,7 @@ namespace Obvaria.GeoLibrary.Utils
             if (distancev1 <= maxdistance && IsV1Min(distancev1, distancev2, distancev3, distancev4))
             {
                 // Nodes: 1.First & 2.First ==> Reverse(1) + 2
-                List<GeoWaypoint> Route1 = geoRoute1.RoutePoints;
+                List<GeoWaypoint> Route1 = new List<GeoWaypoint>(geoRoute1.RoutePoints);
                 Route1.Reverse();
                 newRoute.RoutePoints.AddRange(Route1);
                 newRoute.RoutePoints.AddRange(geoRoute2.RoutePoints);
@@ -129,7 +129,7 @@ namespace Obvaria.GeoLibrary.Utils
             else if (distancev4 <= maxdistance && IsV1Min(distancev4, distancev1, distancev2, distancev3))
             {
                 // Nodes: 1.Last & 2.Last ==> 2 + Reverse(1)
-                List<GeoWaypoint> Route1 = geoRoute1.RoutePoints;
+                List<GeoWaypoint> Route1 = new List<GeoWaypoint>(geoRoute1.RoutePoints);
                 Route1.Reverse();
                 newRoute.RoutePoints.AddRange(geoRoute2.RoutePoints);
                 newRoute.RoutePoints.AddRange(Route1);
