@@ -200,6 +200,7 @@ namespace GeoTransformerWPFApp.AppData
                     resultContent.Fullresultcount = resultContent.Fullresultcount + resultContentPart.Fullresultcount;
                     resultContent.Poilist.AddRange(resultContentPart.Poilist);
                 }
+                httpClient.Dispose();
             }
 
             return resultContent;

@@ -88,7 +88,21 @@ namespace GeoTransformerWPFApp.Views
                 progressDialog.SetCancelable(true);
                 progressDialog.Canceled += ProgressDialog_Canceled;
                 progressDialog.SetIndeterminate();
-                GeoDocument geoDoc = await ParseData(filename, fileStream);
+                GeoDocument geoDoc;
+                try
+                {
+                    geoDoc = await ParseData(filename, fileStream);
+                }
+                catch (Exception ex)
+                {
+                    // an unreadable file closes the progress dialog and is reported
+                    if (progressDialog.IsOpen)
+                    {
+                        await progressDialog.CloseAsync();
+                    }
+                    await MahApps.Metro.Controls.Dialogs.DialogManager.ShowMessageAsync(GetMainWindow() as MahApps.Metro.Controls.MetroWindow, GeoTransformerWPFApp.Resources.Text.error_occured, ex.Message);
+                    return;
+                }
                 if (progressDialog.IsOpen)
                 {
                     await progressDialog.CloseAsync();

@@ -182,7 +182,8 @@ namespace GeoTransformerWPFApp.Views
                     }
                 }
 
-                for(; i<originWayPoints.Count; i++)
+                // the cut point is already the second list's first point
+                for(i++; i<originWayPoints.Count; i++)
                 {
                     var point = new GeoWaypoint
                     {
@@ -282,6 +283,7 @@ namespace GeoTransformerWPFApp.Views
             ILayer geoLayer = GetLineStringLayerByIdentifier(e.Identifier);
 
             MyMapControl.Map.Layers.Remove(geoLayer);
+            MyMapControl.Map.InfoLayers.Remove(geoLayer);
 
             if (e.Routetype == TYPE_ROUTE)
             {
@@ -319,6 +321,7 @@ namespace GeoTransformerWPFApp.Views
                     foreach (var layer in layersToRemove)
                     {
                         MyMapControl.Map.Layers.Remove(layer);
+                        MyMapControl.Map.InfoLayers.Remove(layer);
                     }
                     // draw all routes
                     DrawAllRoutes();
@@ -341,6 +344,7 @@ namespace GeoTransformerWPFApp.Views
                     foreach (var layer in layersToRemove)
                     {
                         MyMapControl.Map.Layers.Remove(layer);
+                        MyMapControl.Map.InfoLayers.Remove(layer);
                     }
                     // draw all tracks
                     DrawAllTracks();
