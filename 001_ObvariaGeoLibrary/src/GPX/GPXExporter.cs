@@ -18,7 +18,7 @@ namespace Obvaria.GeoLibrary.GPX
 {
     class GPXExporter : IGeoExporter
     {
-        void IGeoExporter.Export(GeoDocument geodocument, Stream filesteam)
+        void IGeoExporter.Export(GeoDocument geodocument, Stream filestream)
         {
             gpx gpx = new gpx();
             // Only items whose Selected flag is true reach the output; an empty document still
@@ -37,26 +37,26 @@ namespace Obvaria.GeoLibrary.GPX
 
             }
 
-            serialize(gpx, filesteam);
+            serialize(gpx, filestream);
         }
         /// <summary>
         /// Maps each selected route to an rte element, copying name and description and converting
         /// its points to rtept entries in their original order.
         /// </summary>
-        protected rteTypeCollection GetRoutes(GeoDocument geodcument)
+        protected rteTypeCollection GetRoutes(GeoDocument geodocument)
         {
             rteTypeCollection routes = new rteTypeCollection();
 
-            foreach (var geoRoute in geodcument.RouteList)
+            foreach (var geoRoute in geodocument.RouteList)
             {
                 if (geoRoute.Selected == true)
                 {
-                    rteType rtept = new rteType();
-                    rtept.name = geoRoute.Name;
-                    rtept.desc = geoRoute.Description;
+                    rteType rte = new rteType();
+                    rte.name = geoRoute.Name;
+                    rte.desc = geoRoute.Description;
                     var wptCollection = getWptTypeCollection(geoRoute.RoutePoints);
-                    rtept.__rteptCollection = wptCollection;
-                    routes.Add(rtept);
+                    rte.__rteptCollection = wptCollection;
+                    routes.Add(rte);
                 }
             }
             return routes;

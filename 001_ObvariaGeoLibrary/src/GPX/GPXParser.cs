@@ -75,9 +75,9 @@ namespace Obvaria.GeoLibrary.GPX
                     // probe fails inside its try, all flags are false and the loop below adds
                     // nothing.
                     ExistingElements exels = GetExistingElements(pts[0], nsmgr);
-                    foreach (XmlNode trkNoptde in pts)
+                    foreach (XmlNode trkptNode in pts)
                     {
-                        GeoWaypoint geoWaypoint = GetGeoWaypoint(trkNoptde, nsmgr, exels);
+                        GeoWaypoint geoWaypoint = GetGeoWaypoint(trkptNode, nsmgr, exels);
                         geoTrack.RoutePoints.Add(geoWaypoint);
                     }
                 }
@@ -128,7 +128,7 @@ namespace Obvaria.GeoLibrary.GPX
                 string name = wptNode.SelectSingleNode("myprefix:name", mgr).InnerText;
                 existingElements.Name = true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -138,7 +138,7 @@ namespace Obvaria.GeoLibrary.GPX
                 string description = wptNode.SelectSingleNode("myprefix:desc", mgr).InnerText;
                 existingElements.Description = true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -147,7 +147,7 @@ namespace Obvaria.GeoLibrary.GPX
                 string ele = wptNode.SelectSingleNode("myprefix:ele", mgr).InnerText;
                 existingElements.Altitude = true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -156,7 +156,7 @@ namespace Obvaria.GeoLibrary.GPX
                  DateTime zulutime = XmlConvert.ToDateTime(wptNode.SelectSingleNode("myprefix:time", mgr).InnerText, XmlDateTimeSerializationMode.Local);
                 existingElements.ZuluTime = true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -178,7 +178,7 @@ namespace Obvaria.GeoLibrary.GPX
                 {
                     geoWaypoint.Name = wptNode.SelectSingleNode("myprefix:name", mgr).InnerText;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
 
                 }
@@ -189,7 +189,7 @@ namespace Obvaria.GeoLibrary.GPX
                 {
                     geoWaypoint.Description = wptNode.SelectSingleNode("myprefix:desc", mgr).InnerText;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
 
                 }
@@ -200,7 +200,7 @@ namespace Obvaria.GeoLibrary.GPX
                 string lat = wptNode.Attributes["lat"].Value;
                 geoWaypoint.Latitude = double.Parse(lat, format);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 geoWaypoint.Latitude = 0;
             }
@@ -209,7 +209,7 @@ namespace Obvaria.GeoLibrary.GPX
                 string lon = wptNode.Attributes["lon"].Value;
                 geoWaypoint.Longitude = double.Parse(lon, format);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 geoWaypoint.Longitude = 0;
             }
@@ -220,7 +220,7 @@ namespace Obvaria.GeoLibrary.GPX
                     string ele = wptNode.SelectSingleNode("myprefix:ele", mgr).InnerText;
                     geoWaypoint.Altitude = double.Parse(ele, format);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     // An unparsable elevation becomes 0, which cannot be told apart from a real
                     // sea-level reading.
@@ -234,7 +234,7 @@ namespace Obvaria.GeoLibrary.GPX
                     DateTime zulutime = XmlConvert.ToDateTime(wptNode.SelectSingleNode("myprefix:time", mgr).InnerText, XmlDateTimeSerializationMode.Local);
                     geoWaypoint.Date = zulutime;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     // A time element that exists but is no XML date and time is replaced by the
                     // current local time at parse time; if the flag is false, Date keeps its

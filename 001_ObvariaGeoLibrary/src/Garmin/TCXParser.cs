@@ -23,28 +23,28 @@ namespace Obvaria.GeoLibrary.Garmin
             {
                 GeoTrack geotrack = new GeoTrack();
 
-                foreach (XmlNode node_trkpts in node_trk.ChildNodes)
+                foreach (XmlNode node_trkpt in node_trk.ChildNodes)
                 {
 
                     
-                    if (node_trkpts.Name.ToLower().Equals("trackpoint"))
+                    if (node_trkpt.Name.ToLower().Equals("trackpoint"))
                     {
                         try
                         {
                             //GPS Einzelpunkt
 
-                            string alt = node_trkpts["AltitudeMeters"]?.InnerText;
-                            XmlElement pos = node_trkpts["Position"];
+                            string alt = node_trkpt["AltitudeMeters"]?.InnerText;
+                            XmlElement pos = node_trkpt["Position"];
                             string lng = pos["LongitudeDegrees"].InnerText;
                             string lat = pos["LatitudeDegrees"].InnerText;
 
                             var geo = new GeoWaypoint(Double.Parse(lng, cultureInfo), Double.Parse(lat, cultureInfo));
                             if (alt != null)
                                 geo.Altitude = Double.Parse(alt, cultureInfo);
-                            DateTime d = new DateTime {}; 
+                            DateTime d = new DateTime();
                             try
                             {
-                                string[] timestamp = node_trkpts["Time"].InnerText.Split('T');
+                                string[] timestamp = node_trkpt["Time"].InnerText.Split('T');
 
                                 String datum = timestamp[0].Replace('T',' ').Trim();
                                 String time = timestamp[1].Replace('Z', ' ').Trim();
@@ -58,7 +58,7 @@ namespace Obvaria.GeoLibrary.Garmin
                                 int minute = Int32.Parse(time.Substring(3, 2));
                                 int second = Int32.Parse(time.Substring(6, 2));
                                 d=new DateTime(year, month, day, hour, minute, second);
-                            }catch(Exception e1)
+                            }catch(Exception)
                             {
 
                             }
@@ -66,7 +66,7 @@ namespace Obvaria.GeoLibrary.Garmin
 
                             geotrack.RoutePoints.Add(geo);
                         }
-                        catch (Exception e)
+                        catch (Exception)
                         {
                         }
 

@@ -33,9 +33,9 @@ namespace Obvaria.GeoLibrary.GeoJson
             {
                 if (track.Selected)
                 {
-                    Feature track1 = GetFeature(track);
-                    if (track1 != null)
-                        featurelist.Add(track1);
+                    Feature featureTrack = GetFeature(track);
+                    if (featureTrack != null)
+                        featurelist.Add(featureTrack);
                 }
             }
 
@@ -45,12 +45,12 @@ namespace Obvaria.GeoLibrary.GeoJson
                 {
                     if (waypoint.Selected)
                     {
-                        Position position1 = new Position(waypoint.Latitude, waypoint.Longitude, waypoint.Altitude);
+                        Position position = new Position(waypoint.Latitude, waypoint.Longitude, waypoint.Altitude);
 
                         var properties = GetPropsForWaypoint(waypoint, category);
-                        Feature feature1 = new Feature(new Point(position1), properties);
+                        Feature feature = new Feature(new Point(position), properties);
 
-                        featurelist.Add(feature1);
+                        featurelist.Add(feature);
                     }
                 }
             }
@@ -72,9 +72,9 @@ namespace Obvaria.GeoLibrary.GeoJson
             {
                 if (waypoint.Selected)
                 {
-                    Position position1 = new Position(waypoint.Latitude, waypoint.Longitude, waypoint.Altitude);
+                    Position position = new Position(waypoint.Latitude, waypoint.Longitude, waypoint.Altitude);
 
-                    positions.Add(position1);
+                    positions.Add(position);
                 }
             }
 

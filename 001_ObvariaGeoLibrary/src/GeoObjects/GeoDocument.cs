@@ -94,7 +94,7 @@ namespace Obvaria.GeoLibrary.GeoObjects
                 var waypointcategory = WaypointCategorieList.Single(cat => cat.Category.Equals(category));
                 waypointcategory.WaypointList.Add(geoWaypoint);
             }
-            catch (InvalidOperationException e1)
+            catch (InvalidOperationException)
             {
                 var waypointcategory = new WaypointCategory();
                 waypointcategory.Category = category;
@@ -107,7 +107,7 @@ namespace Obvaria.GeoLibrary.GeoObjects
 
         public List<GeoWaypoint> GetAllSelectedWaypoints()
         {
-            List<GeoWaypoint> hlpwaypoints = new List<GeoWaypoint>();
+            List<GeoWaypoint> selectedWaypoints = new List<GeoWaypoint>();
             foreach (var waypointCategory in WaypointCategorieList)
             {
                 if (waypointCategory.Selected)
@@ -116,12 +116,12 @@ namespace Obvaria.GeoLibrary.GeoObjects
                     {
                         if (geo.Selected)
                         {
-                            hlpwaypoints.Add(geo);
+                            selectedWaypoints.Add(geo);
                         }
                     }
                 }
             }
-            return hlpwaypoints;
+            return selectedWaypoints;
         }
 
 

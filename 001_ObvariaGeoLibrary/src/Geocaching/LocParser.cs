@@ -32,14 +32,14 @@ namespace Obvaria.GeoLibrary.Geocaching
                 {
                     name = node.SelectSingleNode("name").InnerText;
                 }
-                catch (Exception e1) { }
+                catch (Exception) { }
 
 
                 try
                 {
                     desc = node.SelectSingleNode("link").InnerText;
                 }
-                catch (Exception e1) { }
+                catch (Exception) { }
 
                 try
                 {
@@ -50,7 +50,7 @@ namespace Obvaria.GeoLibrary.Geocaching
                     waypoint.Description = desc;
                     waypoints.Add(waypoint);
                 }
-                catch (Exception e1) { }
+                catch (Exception) { }
 
             }
 

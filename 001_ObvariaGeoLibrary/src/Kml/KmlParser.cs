@@ -20,7 +20,7 @@ namespace Obvaria.GeoLibrary.Kml
 
             if (fileextension.Equals(DocumentIdentifier.KML))
             {
-                string content = (new StreamReader(filestream)).ReadToEnd();
+                string content = new StreamReader(filestream).ReadToEnd();
 
                 Parser parser = new Parser();
                 parser.ParseString(content, false);
@@ -30,8 +30,8 @@ namespace Obvaria.GeoLibrary.Kml
             {
                 using (var kmz = KmzFile.Open(filestream))
                 {
-                    var dfl = kmz.GetDefaultKmlFile();
-                    root = dfl.Root as SharpKml.Dom.Kml;
+                    var kmlFile = kmz.GetDefaultKmlFile();
+                    root = kmlFile.Root as SharpKml.Dom.Kml;
                 }
             }
 
@@ -63,7 +63,7 @@ namespace Obvaria.GeoLibrary.Kml
                     else
                     {
                         //it is a route
-                        var lineString = (placemark.Geometry as LineString);
+                        var lineString = placemark.Geometry as LineString;
                         if (lineString != null)
                         {
 

@@ -386,7 +386,7 @@ namespace Obvaria.GeoLibrary.OSM
         public string V
         {
             get { return value; }
-            set { this.value = (string)value; }
+            set { this.value = value; }
         }
     }
 
@@ -405,7 +405,7 @@ namespace Obvaria.GeoLibrary.OSM
 
     class OsmGeoDocument : GeoDocument
     {
-        //This is the best way, to conver osm lat/lon into gps lat/lon
+        //This is the best way, to convert osm lat/lon into gps lat/lon
         protected readonly IFormatProvider format = new CultureInfo("en-GB", false);
 
         internal OsmGeoDocument(OsmData osmdata)

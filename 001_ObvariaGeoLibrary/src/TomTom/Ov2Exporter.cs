@@ -10,8 +10,6 @@ namespace Obvaria.GeoLibrary.TomTom
 
         void IGeoExporter.Export(GeoDocument geodocument, Stream filestream)
         {
-            StringBuilder sb = new StringBuilder();
-
             foreach (GeoWaypoint wpt in geodocument.GetAllSelectedWaypoints())
             {
                 if (wpt.Selected)

@@ -80,9 +80,7 @@ namespace Obvaria.GeoLibrary.Utils
                     newsingleRoute.GeoRoute = TryToCombineRoutes(newsingleRoute.GeoRoute, geoRoute, maxdistance);
                     newsingleRoute.RouteIdentifier.Add(geoRoute.Identifier);
                 }
-#pragma warning disable 168
-                catch (RouteException e)
-#pragma warning restore 168
+                catch (RouteException)
                 {
                     // nothing to do, because combining does not fit within the maximum distance
                 }
@@ -109,9 +107,9 @@ namespace Obvaria.GeoLibrary.Utils
             if (distancev1 <= maxdistance && IsV1Min(distancev1, distancev2, distancev3, distancev4))
             {
                 // Nodes: 1.First & 2.First ==> Reverse(1) + 2
-                List<GeoWaypoint> Route1 = new List<GeoWaypoint>(geoRoute1.RoutePoints);
-                Route1.Reverse();
-                newRoute.RoutePoints.AddRange(Route1);
+                List<GeoWaypoint> reversedRoute1 = new List<GeoWaypoint>(geoRoute1.RoutePoints);
+                reversedRoute1.Reverse();
+                newRoute.RoutePoints.AddRange(reversedRoute1);
                 newRoute.RoutePoints.AddRange(geoRoute2.RoutePoints);
             }
             else if (distancev2 <= maxdistance && IsV1Min(distancev2, distancev1, distancev3, distancev4))
@@ -129,10 +127,10 @@ namespace Obvaria.GeoLibrary.Utils
             else if (distancev4 <= maxdistance && IsV1Min(distancev4, distancev1, distancev2, distancev3))
             {
                 // Nodes: 1.Last & 2.Last ==> 2 + Reverse(1)
-                List<GeoWaypoint> Route1 = new List<GeoWaypoint>(geoRoute1.RoutePoints);
-                Route1.Reverse();
+                List<GeoWaypoint> reversedRoute1 = new List<GeoWaypoint>(geoRoute1.RoutePoints);
+                reversedRoute1.Reverse();
                 newRoute.RoutePoints.AddRange(geoRoute2.RoutePoints);
-                newRoute.RoutePoints.AddRange(Route1);
+                newRoute.RoutePoints.AddRange(reversedRoute1);
             }
             else
                 throw new RouteException();
