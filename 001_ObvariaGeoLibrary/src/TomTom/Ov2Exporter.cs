@@ -22,8 +22,8 @@ namespace Obvaria.GeoLibrary.TomTom
             filestream.Close();
         }
 
-        private const byte mytype = 0x02;
-        private const byte myzero = 0x00;
+        private const byte poiRecordType = 0x02;
+        private const byte trailingZero = 0x00;
 
         private byte[] getBinaryPlacemark(GeoWaypoint pl)
         {
@@ -44,12 +44,12 @@ namespace Obvaria.GeoLibrary.TomTom
 
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms, Encoding.Default);
-            bw.Write(mytype);
+            bw.Write(poiRecordType);
             bw.Write(length);
             bw.Write(llong);
             bw.Write(llat);
             bw.Write(name.ToCharArray());
-            bw.Write(myzero);
+            bw.Write(trailingZero);
             byte[] line = ms.ToArray();
             ms.Close();
 
