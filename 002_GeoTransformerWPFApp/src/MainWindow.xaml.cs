@@ -23,7 +23,7 @@ namespace GeoTransformerWPFApp
             AddHandler(HomeControl.ShowMapEvent, new RoutedEventHandler(HomeControl_ShowMap));
             AddHandler(HomeControl.ShowExportEvent, new RoutedEventHandler(HomeControl_ShowExport));
             AddHandler(ExportControl.ShowHomeEvent, new RoutedEventHandler(ExportControl_ShowHome));
-            AddHandler(PoiOverviewControl.LoadedPoisEvent, new RoutedEventHandler(PoisOverviewControl_LoadedPois));
+            AddHandler(PoiOverviewControl.LoadedPoisEvent, new RoutedEventHandler(PoiOverviewControl_LoadedPois));
             InitUpdater();
         }
 
@@ -69,7 +69,7 @@ namespace GeoTransformerWPFApp
             HamburgerMenuControl.Content = homeMenuItem;
         }
 
-        private void PoisOverviewControl_LoadedPois(object sender, RoutedEventArgs e)
+        private void PoiOverviewControl_LoadedPois(object sender, RoutedEventArgs e)
         {
             var args = (PoiLoadedRoutedEventArgs)e;
             var model = (GeoViewModel)mapControl.DataContext;
@@ -101,10 +101,10 @@ namespace GeoTransformerWPFApp
             get { return lat; }
         }
 
-        public SetCoordinatesEventArgs(double latitude, double longitutde)
+        public SetCoordinatesEventArgs(double latitude, double longitude)
         {
             this.lat = latitude;
-            this.lon = longitutde;
+            this.lon = longitude;
         }
     }
 }

@@ -57,31 +57,31 @@ namespace GeoTransformerWPFApp.Models
                 this.geoDocument = value;
                 this.GeoRoutes.Clear();
                
-                foreach (GeoRoute keyValuePair in geoDocument.RouteList)
+                foreach (GeoRoute geoRoute in geoDocument.RouteList)
                 {
 
                     GeoRouteModel rm = new GeoRouteModel();
-                    rm.Date = keyValuePair.Date;
-                    rm.Description = keyValuePair.Description;
-                    rm.Extensions = keyValuePair.Extensions;
-                    rm.Identifier = keyValuePair.Identifier;
-                    rm.Name = keyValuePair.Name;
-                    rm.RoutePoints = keyValuePair.RoutePoints;
-                    rm.Selected = keyValuePair.Selected;
-                    rm.Active = keyValuePair.Selected;
-                    rm.Gridname = keyValuePair.Name;
+                    rm.Date = geoRoute.Date;
+                    rm.Description = geoRoute.Description;
+                    rm.Extensions = geoRoute.Extensions;
+                    rm.Identifier = geoRoute.Identifier;
+                    rm.Name = geoRoute.Name;
+                    rm.RoutePoints = geoRoute.RoutePoints;
+                    rm.Selected = geoRoute.Selected;
+                    rm.Active = geoRoute.Selected;
+                    rm.Gridname = geoRoute.Name;
                     // Subscribing only after the copy means the Active and Gridname setters above
                     // found no handler, so building the model raises no write-back to the
                     // document.
-                    rm.GeoRouteChanged += Gm_GeoRouteChanged;
+                    rm.GeoRouteChanged += GeoRouteModel_GeoRouteChanged;
                     this.GeoRoutes.Add(rm);
                 }
                 OnPropertyChanged("Routes");
 
                 this.GeoTracks.Clear();
                 // Tracks use GeoTrackModel, a GeoRouteModel subtype, so they share
-                // Gm_GeoRouteChanged; that handler tells them apart by searching RouteList before
-                // TrackList.
+                // GeoRouteModel_GeoRouteChanged; that handler tells them apart by searching
+                // RouteList before TrackList.
                 foreach (GeoTrack geoTrack in geoDocument.TrackList)
                 {
 
@@ -95,7 +95,7 @@ namespace GeoTransformerWPFApp.Models
                     rm.Selected = geoTrack.Selected;
                     rm.Active = geoTrack.Selected;
                     rm.Gridname = geoTrack.Name;
-                    rm.GeoRouteChanged += Gm_GeoRouteChanged;
+                    rm.GeoRouteChanged += GeoRouteModel_GeoRouteChanged;
                     this.GeoTracks.Add(rm);
                 }
                 OnPropertyChanged("Tracks");
@@ -157,10 +157,10 @@ namespace GeoTransformerWPFApp.Models
         /// Writes a route or track model's Selected and Name back to the document object with the
         /// same Identifier, then raises RouteChanged with the type code.
         /// </summary>
-        private void Gm_GeoRouteChanged(object sender, EventArgs e)
+        private void GeoRouteModel_GeoRouteChanged(object sender, EventArgs e)
         {
             var routemodel = (GeoRouteModel)sender;
-            int identifier = 0;
+            int routetype = 0;
             // Single throws InvalidOperationException when no route, or more than one, has this
             // identifier, and that case falls through to the track list. For example, a track
             // model whose identifier is absent from RouteList ends with Routetype 2. If the track
@@ -171,19 +171,18 @@ namespace GeoTransformerWPFApp.Models
                 var search = GeoDoc.RouteList.Single(t => t.Identifier.Equals(routemodel.Identifier));
                 search.Selected = routemodel.Selected;
                 search.Name = routemodel.Name;
-                identifier = TYPE_ROUTE;
+                routetype = TYPE_ROUTE;
             }
             catch (InvalidOperationException)
             {
                 var search = GeoDoc.TrackList.Single(t => t.Identifier.Equals(routemodel.Identifier));
                 search.Selected = routemodel.Selected;
                 search.Name = routemodel.Name;
-                identifier = TYPE_TRACK;
+                routetype = TYPE_TRACK;
             }
 
-            // Despite its name, identifier holds the type code here; it is never 0 at this point,
-            // since each branch either sets it or throws.
-            GeoRouteChangedEventArgs args = new GeoRouteChangedEventArgs() { Identifier = routemodel.Identifier, Routetype = identifier };
+            // routetype is never 0 at this point, since each branch either sets it or throws.
+            GeoRouteChangedEventArgs args = new GeoRouteChangedEventArgs() { Identifier = routemodel.Identifier, Routetype = routetype };
             this.RouteChanged(this, args);
         }
 
@@ -234,14 +233,15 @@ namespace GeoTransformerWPFApp.Models
             rm.Selected = geoTrack.Selected;
             rm.Active = geoTrack.Selected;
             rm.Gridname = geoTrack.Name;
-            rm.GeoRouteChanged += Gm_GeoRouteChanged;
+            rm.GeoRouteChanged += GeoRouteModel_GeoRouteChanged;
             this.GeoTracks.Add(rm);
             OnPropertyChanged("Tracks");
         }
 
         /// <summary>
         /// Route counterpart of AddNewTrack: the document's RouteList and Routes both gain the
-        /// item, and the new model's edits are written back through Gm_GeoRouteChanged.
+        /// item, and the new model's edits are written back through
+        /// GeoRouteModel_GeoRouteChanged.
         /// </summary>
         public void AddNewRoute(GeoRoute geoRoute)
         {
@@ -256,7 +256,7 @@ namespace GeoTransformerWPFApp.Models
             rm.Selected = geoRoute.Selected;
             rm.Active = geoRoute.Selected;
             rm.Gridname = geoRoute.Name;
-            rm.GeoRouteChanged += Gm_GeoRouteChanged;
+            rm.GeoRouteChanged += GeoRouteModel_GeoRouteChanged;
             this.GeoRoutes.Add(rm);
             OnPropertyChanged("Routes");
         }

@@ -150,8 +150,7 @@ namespace GeoTransformerWPFApp.Views
 		{
 			try
 			{
-				DataGrid dg = routes;
-				GeoRouteModel selectedrm = dg.CurrentItem as GeoRouteModel;
+				GeoRouteModel selectedrm = routes.CurrentItem as GeoRouteModel;
 				GeoViewModel geoviewmodel = (DataContext as AllModels).Geomodel;
 
 				GeoRouteModel rm = geoviewmodel.Routes.First(i => i.Identifier == selectedrm.Identifier);
@@ -182,11 +181,10 @@ namespace GeoTransformerWPFApp.Views
 		{
 			try
 			{
-				DataGrid dg = routes;
-				GeoRouteModel selectedrm = dg.CurrentItem as GeoRouteModel;
+				GeoRouteModel selectedrm = routes.CurrentItem as GeoRouteModel;
 				GeoViewModel geoviewmodel = (DataContext as AllModels).Geomodel;
 
-				GeoRouteModel rm = geoviewmodel.Routes.First(i => i.Identifier == selectedrm.Identifier); ;
+				GeoRouteModel rm = geoviewmodel.Routes.First(i => i.Identifier == selectedrm.Identifier);
 				foreach (GeoWaypoint waypoint in rm.RoutePoints)
 				{
 					waypoint.Selected = true;
@@ -250,10 +248,10 @@ namespace GeoTransformerWPFApp.Views
                 if (btn != null)
                 {
 					string tag = (string)btn.Tag;
-					List <string> Hash6List = (new GeoHash()).GetEncodedGeohashList(SelectedHash6Waypoints, HASH_6);
+					List<string> hash6List = new GeoHash().GetEncodedGeohashList(SelectedHash6Waypoints, HASH_6);
 					
 					PoiConnection poiConnection = new PoiConnection();
-					PoiResponseContent result = await poiConnection.SearchAtRoute(Hash6List, tag);
+					PoiResponseContent result = await poiConnection.SearchAtRoute(hash6List, tag);
 					List<GeoWaypoint> geoWaypoints = new List<GeoWaypoint>();
 					foreach (Poi poi in result.Poilist)
 					{
@@ -429,12 +427,12 @@ namespace GeoTransformerWPFApp.Views
 			{
 				return;
 			}
-			GeoRouteModel selectedwaypoint = dg.SelectedItem as GeoRouteModel;
-			if (selectedwaypoint == null || selectedwaypoint.RoutePoints == null || selectedwaypoint.RoutePoints.Count == 0)
+			GeoRouteModel selectedroute = dg.SelectedItem as GeoRouteModel;
+			if (selectedroute == null || selectedroute.RoutePoints == null || selectedroute.RoutePoints.Count == 0)
 			{
 				return;
 			}
-			var routedEventArgs = new SetCoordinatesEventArgs(selectedwaypoint.RoutePoints[0].Latitude, selectedwaypoint.RoutePoints[0].Longitude);
+			var routedEventArgs = new SetCoordinatesEventArgs(selectedroute.RoutePoints[0].Latitude, selectedroute.RoutePoints[0].Longitude);
 			routedEventArgs.RoutedEvent = HomeControl.ShowMapEvent;
 			routedEventArgs.Source = this;
 			RaiseEvent(routedEventArgs);

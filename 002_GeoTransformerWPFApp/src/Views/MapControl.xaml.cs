@@ -126,13 +126,13 @@ namespace GeoTransformerWPFApp.Views
             }
         }
 
-        private bool SplitTrackOrRoute(int routetype, string routeidentifier, string waypointidentifer)
+        private bool SplitTrackOrRoute(int routetype, string routeidentifier, string waypointidentifier)
         {
             bool ret = false;
 
             if (IsRouteOrTrackActive(routeidentifier, routetype))
             {
-                List<GeoWaypoint> originWayPoints = new List<GeoWaypoint>(); ;
+                List<GeoWaypoint> originWayPoints;
 
                 GeoViewModel geoViewModel = (GeoViewModel)this.DataContext;
 
@@ -174,7 +174,7 @@ namespace GeoTransformerWPFApp.Views
 
                     list1.Add(point);
 
-                    if (originWayPoints[i].Identifier.Equals(waypointidentifer))
+                    if (originWayPoints[i].Identifier.Equals(waypointidentifier))
                     {
                         // add this waypoint as first point in 2. list
                         list2.Add(point);
@@ -435,12 +435,12 @@ namespace GeoTransformerWPFApp.Views
 
             foreach (GeoTrack track in geoTrack)
             {
-                ILayer linestringlayerone = CreateLineStringLayer(track.Identifier, track.Name, TYPE_TRACK, track.RoutePoints);
-                linestringlayerone.Enabled = track.Selected;
+                ILayer linestringlayer = CreateLineStringLayer(track.Identifier, track.Name, TYPE_TRACK, track.RoutePoints);
+                linestringlayer.Enabled = track.Selected;
 
-                MyMapControl.Map.Layers.Add(linestringlayerone);
+                MyMapControl.Map.Layers.Add(linestringlayer);
                 // add to info layer
-                MyMapControl.Map.InfoLayers.Add(linestringlayerone);
+                MyMapControl.Map.InfoLayers.Add(linestringlayer);
             }
         }
 
@@ -541,17 +541,15 @@ namespace GeoTransformerWPFApp.Views
 
             var color = GetNextColor(routeidentifier);
 
-            SymbolStyle symbolstyle = new SymbolStyle()
+            IStyle layerStyleSelectedPoint = new SymbolStyle()
             {
                 SymbolScale = 0.35,
                 MaxVisible = 6,
                 Fill = new Mapsui.Styles.Brush(Mapsui.Styles.Color.FromString(color)),
             };
 
-            IStyle layerStyleSelectedPoint = symbolstyle;
-
             // layer style for unselected points
-            SymbolStyle symbolstyle2 = new SymbolStyle()
+            IStyle layerStyleUnselectedPoint = new SymbolStyle()
             {
                 SymbolScale = 0.35,
                 MaxVisible = 6,
@@ -561,8 +559,6 @@ namespace GeoTransformerWPFApp.Views
                     Width = 2,
                 }
             };
-
-            IStyle layerStyleUnselectedPoint = symbolstyle2;
 
             int counter = 0;
 
@@ -617,7 +613,7 @@ namespace GeoTransformerWPFApp.Views
             var lineStringFeature = new Feature { Geometry = lineString };
             lineStringFeature.Styles.Add(layerStyleSelectedLine);
 
-            // insert feature at position 0 to draw it first bevor other points
+            // insert feature at position 0 to draw it first before other points
             features.Insert(0, lineStringFeature);
 
             var provider = new MemoryProvider(features);
@@ -661,7 +657,7 @@ namespace GeoTransformerWPFApp.Views
                 {
                     colorCounter = 0;
                 }
-                // add color linestring indentifier
+                // add color linestring identifier
                 LineStringColor.Add(identifier, color);
             }
 
