@@ -1,5 +1,5 @@
 // Reads a geo file, chosen by its extension, and writes it in another format:
-//   dotnet run --project 001_ObvariaGeoLibrary/example -- INPUT FORMAT_ID OUTPUT
+//   dotnet run --project ObvariaGeoLibrary/example -- INPUT FORMAT_ID OUTPUT
 using System;
 using System.IO;
 using System.Linq;
